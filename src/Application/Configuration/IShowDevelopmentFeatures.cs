@@ -1,0 +1,7 @@
+namespace Core.Tools.Application.Configuration;
+
+public interface IShowDevelopmentFeatures
+{
+    bool ShowTestTools { get; }
+    bool ShowDevelopmentFeatures { get; }
+}

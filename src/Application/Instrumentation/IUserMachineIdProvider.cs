@@ -1,0 +1,6 @@
+namespace Core.Tools.Application.Instrumentation;
+
+public interface IUserMachineIdProvider
+{
+    string Id { get; }
+}

@@ -1,0 +1,9 @@
+namespace Core.Tools.Cancellation;
+
+/// <summary>
+/// Each call returns a new, independent token.
+/// </summary>
+public interface IPrivateCancellationTokenFactory
+{
+    IPrivateCancellationToken Create();
+}
