@@ -1,7 +1,7 @@
 namespace Core.Tools.Extensions
 {
     using System;
-    using System.Threading.Tasks;
+    using global::System.Threading.Tasks;
 
     public static class TaskExtensions
     {

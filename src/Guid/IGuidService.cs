@@ -7,5 +7,5 @@ public interface IGuidService
 {
     string CreateNewGuidString();
     string CreateNewGuidStringWithoutHyphens();
-    System.Guid CreateNewGuid();
+    global::System.Guid CreateNewGuid();
 }

@@ -11,11 +11,11 @@ namespace Core.Tools.States;
 [Export(InstanceKind.Singleton, new Type[] { })]
 public class MobileThreadDispatcherBackgroundActivityMonitor: IDisposable
 {
-    private readonly IActiveApplicationState _activeApplicationState;
+    private readonly IApplicationState _activeApplicationState;
     private readonly IMobileMainThreadDispatcher _mainThreadDispatcher;
     private static readonly ILogger _logger = LoggerFactory.GetClassLogger(nameof(MobileThreadDispatcherBackgroundActivityMonitor));
 
-    public MobileThreadDispatcherBackgroundActivityMonitor(IMobileMainThreadDispatcher mainThreadDispatcher, IActiveApplicationState activeApplicationState)
+    public MobileThreadDispatcherBackgroundActivityMonitor(IMobileMainThreadDispatcher mainThreadDispatcher, IApplicationState activeApplicationState)
     {
         _mainThreadDispatcher = mainThreadDispatcher;
         _activeApplicationState = activeApplicationState;

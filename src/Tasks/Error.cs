@@ -1,3 +1,5 @@
+using Core.Tools.Monads;
+
 namespace Core.Tools.Tasks;
 
 /// <summary>

@@ -36,7 +36,7 @@ namespace Core.Tools.Tasks
 
         protected override IEnumerable<Task> GetScheduledTasks()
         {
-            return System.Linq.Enumerable.Empty<Task>();
+            return global::System.Linq.Enumerable.Empty<Task>();
         }
     }
 }

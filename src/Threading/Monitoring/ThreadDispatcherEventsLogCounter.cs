@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Core.Tools.Application.Instrumentation.Log;
-using Core.Tools.Diagnostics;
 using Core.Tools.Extensions;
 using Core.Tools.Threading.Dispatcher;
 using Core.Tools.Timers;
@@ -50,7 +49,7 @@ public class ThreadDispatcherEventsLogCounter : IDisposable
         timerFactory.CreateActiveStateMainThreadTimer(
             OnTimer,
             _intervalOfStatistics,
-            init: true,
+            started: true,
             ScheduleMode.WaitForHandlerCompletionGuarantiesMinIntervalBetweenTicks);
     }
 

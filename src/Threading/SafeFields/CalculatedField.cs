@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Core.Tools.Application.Instrumentation.Log;
-using Core.Tools.Diagnostics;
 using Core.Tools.NotifyPropertyChanged;
 using Core.Tools.Threading.Asserts;
 using Core.Tools.Threading.SafeFields.ChangesTracking;

@@ -1,6 +1,5 @@
 using System;
 using Core.Tools.Application.Instrumentation.Log;
-using Core.Tools.Diagnostics;
 using Core.Tools.NotifyPropertyChanged;
 using Core.Tools.Threading.Asserts;
 using Core.Tools.Threading.SafeFields.ChangesTracking;

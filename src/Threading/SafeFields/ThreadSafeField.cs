@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Core.Tools.Application.Instrumentation.Log;
-using Core.Tools.Diagnostics;
 using Core.Tools.Extensions;
 using Core.Tools.NotifyPropertyChanged;
 using Core.Tools.Threading.Asserts;

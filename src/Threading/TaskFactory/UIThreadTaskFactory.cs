@@ -9,7 +9,7 @@ namespace Core.Tools.Threading.TaskFactory;
 /// UI thread scheduler is resolved inside injection, so that it will point to the right instance of UI thread.
 /// </summary>
 [Export(InstanceKind.SingleInstance)]
-public class UIThreadTaskFactory : System.Threading.Tasks.TaskFactory
+public class UIThreadTaskFactory : global::System.Threading.Tasks.TaskFactory
 {
     /// <summary>
     /// Every task started through this factory runs on the scheduler passed in here, so the one

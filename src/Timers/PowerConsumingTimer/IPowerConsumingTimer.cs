@@ -1,3 +1,5 @@
+using Core.Tools.Timers.Timer;
+
 namespace Core.Tools.Timers.PowerConsumingTimer;
 
 /// <summary>
@@ -29,4 +31,12 @@ public interface IPowerConsumingUIThreadTimerFactory
         bool started = false,
         TimerPriority priority = TimerPriority.Normal,
         ScheduleMode scheduleMode = ScheduleMode.WaitForHandlerCompletionGuarantiesMinIntervalBetweenTicks);
+}
+
+public interface IPowerConsumingMainThreadTimer : IDispatcherTimer
+{
+}
+
+public interface IPowerConsumingUIThreadTimer : IDispatcherTimer
+{
 }

@@ -8,12 +8,12 @@ namespace Core.Tools.Timers.SystemTimer
     /// </summary>
     public class SystemTimerWrapper : ISystemTimer
     {
-        private readonly System.Threading.Timer _timer;
+        private readonly global::System.Threading.Timer _timer;
 
         public SystemTimerWrapper(Action callback, int dueTime, int period)
         {
             // The discard drops the state argument so callers get a plain Action.
-            _timer = new System.Threading.Timer(_ => callback(), null, dueTime, period);
+            _timer = new global::System.Threading.Timer(_ => callback(), null, dueTime, period);
         }
 
         public bool Change(int dueTime, int period)

@@ -87,7 +87,7 @@ public class ConsoleLogger : ILogger
     protected string GetOutputMessage(string severity, string? message = null)
     {
         // Local time, invariant culture, millisecond precision, e.g. "yyyy-MM-dd HH:mm:ss.fff".
-        var now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
+        var now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", global::System.Globalization.CultureInfo.InvariantCulture);
         return $"{now}|DummyLogger|{severity}|{Name}|{message}";
     }
 

@@ -6,8 +6,8 @@ namespace Core.Tools.Application.Instrumentation.Log.Sentry;
 /// </summary>
 public interface ISentryWrapperService
 {
-    void CaptureError(string message, System.Guid reportId, bool isCrash, string log);
-    void CaptureException(Exception exception, System.Guid reportId, bool isCrash, string log);
+    void CaptureError(string message, global::System.Guid reportId, bool isCrash, string log);
+    void CaptureException(Exception exception, global::System.Guid reportId, bool isCrash, string log);
     /// <summary>
     /// The returned span must be finished with Finish, and any child spans come from StartChild on
     /// it.

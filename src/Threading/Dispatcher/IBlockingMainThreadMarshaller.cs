@@ -1,0 +1,5 @@
+namespace Core.Tools.Threading.Dispatcher;
+
+public interface IBlockingMainThreadMarshaller : IBlockingThreadMarshaller
+{
+}
