@@ -6,6 +6,7 @@ using Core.Tools.Application.Exceptions;
 using Core.Tools.Application.Instrumentation;
 using Core.Tools.Application.Instrumentation.Log;
 using Core.Tools.Application.Instrumentation.Performance;
+using Core.Tools.Callbacks;
 using Core.Tools.Cancellation;
 using Core.Tools.Compression;
 using Core.Tools.Guid;
@@ -76,6 +77,7 @@ namespace Core.Tools
     [Register(typeof(TimerFactory), Scope.SingleInstance, typeof(ITimerFactory), typeof(TimerFactory))]
     [Register(typeof(TimeZoneService), Scope.SingleInstance, typeof(ITimeZoneService))]
     [Register(typeof(TaskCompletionSourceService), Scope.SingleInstance, typeof(ITaskCompletionSourceService))]
+    [Register(typeof(CancelableActionFactory), Scope.SingleInstance, typeof(ICancelableActionFactory))]
     [Register(typeof(DeferredEventsFactory), Scope.SingleInstance, typeof(IDeferredEventsFactory))]
     [Register(typeof(EventWithThrottlingFactory), Scope.SingleInstance, typeof(IEventWithThrottlingFactory))]
     [Register(typeof(PowerConsumingMainThreadTimer), Scope.InstancePerDependency, typeof(IDispatcherTimer), typeof(IPowerConsumingMainThreadTimer))]
