@@ -25,6 +25,7 @@ using Core.Tools.Time;
 using Core.Tools.Time.Ticks;
 using Core.Tools.TimeoutHelpers;
 using Core.Tools.Timers;
+using Core.Tools.Timers.ActiveStateMainThreadTimer;
 using Core.Tools.Timers.DeferredEvent;
 using Core.Tools.Timers.EventWithThrottling;
 using Core.Tools.Timers.PowerConsumingTimer;
@@ -78,6 +79,7 @@ namespace Core.Tools
     [Register(typeof(TimeZoneService), Scope.SingleInstance, typeof(ITimeZoneService))]
     [Register(typeof(TaskCompletionSourceService), Scope.SingleInstance, typeof(ITaskCompletionSourceService))]
     [Register(typeof(CancelableActionFactory), Scope.SingleInstance, typeof(ICancelableActionFactory))]
+    [Register(typeof(ActiveStateMainThreadTimerFactory), Scope.SingleInstance, typeof(IActiveStateMainThreadTimerFactory))]
     [Register(typeof(DeferredEventsFactory), Scope.SingleInstance, typeof(IDeferredEventsFactory))]
     [Register(typeof(EventWithThrottlingFactory), Scope.SingleInstance, typeof(IEventWithThrottlingFactory))]
     [Register(typeof(PowerConsumingMainThreadTimer), Scope.InstancePerDependency, typeof(IDispatcherTimer), typeof(IPowerConsumingMainThreadTimer))]
