@@ -1,0 +1,42 @@
+using AppStubs;
+using Core.Tools.Application.Instrumentation;
+using Core.Tools.Threading.Asserts;
+using Core.Tools.Threading.Dispatcher;
+using StrongInject;
+
+// The library keeps its dispatchers, asserts and test tools in static state: one app for the run.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Core.Tools.Tests;
+
+/// <summary>
+/// The app's start, done once for the whole test run as example/Program.cs does it.
+/// </summary>
+public static class TestApp
+{
+    public static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
+
+    public static AppContainer Container { get; } = Start();
+
+    public static T Resolve<T>() => ((IContainer<T>)Container).Resolve().Value;
+
+    public static Task<T> OnMainThread<T>(Func<T> func) =>
+        InfrastructureServices.MainThreadDispatcher.ExecuteAsync(func, "Test", DispatcherPriority.Middle, CancellationToken.None);
+
+    public static Task OnMainThread(Action action) =>
+        InfrastructureServices.MainThreadDispatcher.ExecuteAsync(action, "Test", DispatcherPriority.Middle, CancellationToken.None);
+
+    public static bool IsMainThread => Environment.CurrentManagedThreadId == Container.MainThreadExecutor.ThreadId;
+
+    public static bool IsUIThread => Environment.CurrentManagedThreadId == Container.UIThreadExecutor.ThreadId;
+
+    private static AppContainer Start()
+    {
+        var container = new AppContainer();
+        TestTools.Initialize(false);
+        container.Resolve<InfrastructureServices>();
+        MainThreadAssert.Initialize(new CheckThreadStrategy(container.MainThreadExecutor.ThreadId!.Value));
+        UIThreadAssert.Initialize(new CheckThreadStrategy(container.UIThreadExecutor.ThreadId!.Value));
+        return container;
+    }
+}
