@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using AppStubs;
 using Core.Tools.Application.Instrumentation;
 using Core.Tools.Threading.Asserts;
@@ -16,7 +17,7 @@ public static class TestApp
 {
     public static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
 
-    public static AppContainer Container { get; } = Start();
+    public static AppContainer Container { get; private set; } = null!;
 
     public static T Resolve<T>() => ((IContainer<T>)Container).Resolve().Value;
 
@@ -30,13 +31,16 @@ public static class TestApp
 
     public static bool IsUIThread => Environment.CurrentManagedThreadId == Container.UIThreadExecutor.ThreadId;
 
-    private static AppContainer Start()
+    /// <summary>
+    /// Runs when the test assembly loads, before any test reads the static dispatchers.
+    /// </summary>
+    [ModuleInitializer]
+    internal static void Start()
     {
-        var container = new AppContainer();
+        Container = new AppContainer();
         TestTools.Initialize(false);
-        container.Resolve<InfrastructureServices>();
-        MainThreadAssert.Initialize(new CheckThreadStrategy(container.MainThreadExecutor.ThreadId!.Value));
-        UIThreadAssert.Initialize(new CheckThreadStrategy(container.UIThreadExecutor.ThreadId!.Value));
-        return container;
+        Container.Resolve<InfrastructureServices>();
+        MainThreadAssert.Initialize(new CheckThreadStrategy(Container.MainThreadExecutor.ThreadId!.Value));
+        UIThreadAssert.Initialize(new CheckThreadStrategy(Container.UIThreadExecutor.ThreadId!.Value));
     }
 }
