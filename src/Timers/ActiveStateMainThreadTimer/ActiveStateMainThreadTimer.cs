@@ -69,6 +69,7 @@ public class ActiveStateMainThreadTimer : IActiveStateMainThreadTimer
     {
         _applicationState.Activated -= OnActivated;
         _applicationState.Deactivated -= OnDeactivated;
+        Stop();
         _timer.Dispose();
     }
 }
