@@ -54,18 +54,6 @@ namespace Core.Tools.Tasks
                 task = _taskFactory.StartNew(threadPoolFunc, _cancellationTokenSource.Token, _taskSchedulersProvider.ThreadPool);
             }
 
-            // This adds a second failure handler on the same task. ScheduleTaskInner registers
-            // another, so a failing threadPoolFunc reaches exceptionHandlingContinuation twice.
-            _taskFactory.ContinueWith(task, t =>
-            {
-                Cancel();
-
-                var exception = t.Exception;
-
-                if (exception != null)
-                    exceptionHandlingContinuation(exception);
-            }, CancellationToken.None, TaskContinuationOptions.NotOnRanToCompletion, _taskSchedulersProvider.MainThread);
-
             ScheduleTaskInner(mainThreadContinuation, exceptionHandlingContinuation, task);
         }
 

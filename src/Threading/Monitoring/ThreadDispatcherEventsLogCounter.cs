@@ -27,6 +27,7 @@ public class ThreadDispatcherEventsLogCounter : IDisposable
     private readonly string _nameForLogging;
     private readonly Stopwatch _stopwatch = new();
     private readonly IThreadDispatcherEvents _threadDispatcherEvents;
+    private readonly IActiveStateMainThreadTimer _timer;
 
     private int _finishedCounter;
     private int _scheduledCounter;
@@ -46,7 +47,7 @@ public class ThreadDispatcherEventsLogCounter : IDisposable
         _threadDispatcherEvents.Scheduled += OnScheduled;
         _threadDispatcherEvents.Started += OnStarted;
         _threadDispatcherEvents.Finished += OnFinished;
-        timerFactory.CreateActiveStateMainThreadTimer(
+        _timer = timerFactory.CreateActiveStateMainThreadTimer(
             OnTimer,
             _intervalOfStatistics,
             started: true,
@@ -113,5 +114,6 @@ public class ThreadDispatcherEventsLogCounter : IDisposable
         _threadDispatcherEvents.Scheduled -= OnScheduled;
         _threadDispatcherEvents.Started -= OnStarted;
         _threadDispatcherEvents.Finished -= OnFinished;
+        _timer.Dispose();
     }
 }

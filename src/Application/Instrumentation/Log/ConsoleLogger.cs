@@ -34,7 +34,7 @@ public class ConsoleLogger : ILogger
 
     public void Info(Exception exception, string? message = null, params object[] args)
     {
-        WriteLineException(InfoSeverity, exception, message);
+        WriteLineException(InfoSeverity, exception, message, args);
     }
 
     public void Warn(string format, params object[] args)
