@@ -5,8 +5,6 @@ namespace Core.Tools.Tests;
 
 public class BackgroundTaskTests
 {
-    private static readonly TimeSpan QuietWindow = TimeSpan.FromMilliseconds(150);
-
     [Fact]
     public async Task Work_runs_on_the_pool_and_its_continuation_on_the_main_thread_in_chain_order()
     {
@@ -41,7 +39,7 @@ public class BackgroundTaskTests
             _ => continued = true, exception => { error = exception; handled.Call(); });
         await handled.WaitFor(1);
 
-        Assert.Equal(0, await handled.CountAfter(QuietWindow));
+        Assert.Equal(0, await handled.CountAfter(TestApp.QuietWindow));
         Assert.Equal(TestApp.Container.MainThreadExecutor.ThreadId, handled.ThreadIds.Single());
         Assert.IsType<InvalidOperationException>(error!.GetBaseException());
         Assert.False(continued);
@@ -59,7 +57,7 @@ public class BackgroundTaskTests
         executor.Cancel();
         gate.Set();
 
-        Assert.Equal(0, await calls.CountAfter(QuietWindow));
+        Assert.Equal(0, await calls.CountAfter(TestApp.QuietWindow));
         executor.ScheduleTaskWithContinuation(() => 1, _ => calls.Call(), _ => { });
         await calls.WaitFor(1);
     }

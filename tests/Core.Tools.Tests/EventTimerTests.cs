@@ -7,14 +7,11 @@ namespace Core.Tools.Tests;
 
 public class EventTimerTests
 {
-    private static readonly TimeSpan Interval = TimeSpan.FromMilliseconds(10);
-    private static readonly TimeSpan QuietWindow = TimeSpan.FromMilliseconds(150);
-
     [Fact]
     public async Task Deferred_event_raises_once_for_several_requests()
     {
         var raised = new CallCounter();
-        using var deferredEvent = TestApp.Resolve<IDeferredEventsFactory>().Create(Interval);
+        using var deferredEvent = TestApp.Resolve<IDeferredEventsFactory>().Create(TestApp.TimerInterval);
         deferredEvent.Raised += raised.Call;
 
         await TestApp.OnMainThread(() =>
@@ -24,7 +21,7 @@ public class EventTimerTests
         });
 
         await raised.WaitFor(1);
-        Assert.Equal(0, await raised.CountAfter(QuietWindow));
+        Assert.Equal(0, await raised.CountAfter(TestApp.QuietWindow));
         Assert.Equal(TestApp.Container.MainThreadExecutor.ThreadId, raised.ThreadIds.Single());
     }
 
@@ -35,7 +32,7 @@ public class EventTimerTests
         var ticks = 0;
         var raisedAtTick = new TaskCompletionSource<int>(TaskCreationOptions.RunContinuationsAsynchronously);
         var stoppedAtTick = new TaskCompletionSource<int>(TaskCreationOptions.RunContinuationsAsynchronously);
-        using var deferredEvent = new DeferredEvent(Interval, maxScheduledTickCount: 3, maxIdleTick: 2, TimerPriority.Normal, timerFactory);
+        using var deferredEvent = new DeferredEvent(TestApp.TimerInterval, maxScheduledTickCount: 3, maxIdleTick: 2, TimerPriority.Normal, timerFactory);
         deferredEvent.Raised += () => raisedAtTick.TrySetResult(ticks + 1);
         timerFactory.Timer!.Tick += () =>
         {
@@ -60,7 +57,7 @@ public class EventTimerTests
     public async Task Throttled_event_raises_once_for_requests_within_an_interval()
     {
         var raised = new CallCounter();
-        using var throttled = TestApp.Resolve<IEventWithThrottlingFactory>().Create(Interval);
+        using var throttled = TestApp.Resolve<IEventWithThrottlingFactory>().Create(TestApp.TimerInterval);
         throttled.Raised += raised.Call;
 
         await TestApp.OnMainThread(() =>
@@ -70,14 +67,14 @@ public class EventTimerTests
         });
 
         await raised.WaitFor(1);
-        Assert.Equal(0, await raised.CountAfter(QuietWindow));
+        Assert.Equal(0, await raised.CountAfter(TestApp.QuietWindow));
     }
 
     [Fact]
     public async Task Throttled_event_can_raise_the_first_request_at_once()
     {
         var raised = new CallCounter();
-        using var throttled = TestApp.Resolve<IEventWithThrottlingFactory>().Create(Interval, raiseFirstTimeImmediately: true);
+        using var throttled = TestApp.Resolve<IEventWithThrottlingFactory>().Create(TestApp.TimerInterval, raiseFirstTimeImmediately: true);
         throttled.Raised += raised.Call;
 
         var raisedAtOnce = await TestApp.OnMainThread(() =>

@@ -17,6 +17,12 @@ public static class TestApp
 {
     public static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
 
+    /// <summary>
+    /// Short timer intervals, and the window in which a rule says nothing more happens.
+    /// </summary>
+    public static readonly TimeSpan TimerInterval = TimeSpan.FromMilliseconds(10);
+    public static readonly TimeSpan QuietWindow = TimeSpan.FromMilliseconds(150);
+
     public static AppContainer Container { get; private set; } = null!;
 
     public static T Resolve<T>() => ((IContainer<T>)Container).Resolve().Value;

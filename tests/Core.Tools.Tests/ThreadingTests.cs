@@ -83,6 +83,6 @@ public class ThreadingTests
         Assert.True(provider.InitializedTask.IsCompleted);
         Assert.All(calls.ThreadIds, id => Assert.Equal(TestApp.Container.MainThreadExecutor.ThreadId, id));
         await Assert.ThrowsAsync<InvalidOperationException>(() => TestApp.OnMainThread(provider.StartInitializing));
-        Assert.Equal(0, await calls.CountAfter(TimeSpan.FromMilliseconds(50)));
+        Assert.Equal(0, await calls.CountAfter(TestApp.QuietWindow));
     }
 }

@@ -27,7 +27,7 @@ public class TimeServiceTests
         Assert.True(unchecked(TestApp.Resolve<IIntTickProvider>().MillisecondsCount - intTicks) >= 20);
         Assert.Equal(TimeSpan.Zero, TestApp.Resolve<ITimeZoneService>().GetTimeZoneInfoById("UTC").BaseUtcOffset);
         Assert.Contains(TestApp.Resolve<ITimeZoneService>().GetSystemTimeZones(), zone => zone.Id == "Europe/London");
-        Assert.Equal(0, await fired.CountAfter(TimeSpan.FromMilliseconds(100)));
+        Assert.Equal(0, await fired.CountAfter(TestApp.QuietWindow));
     }
 
     [Fact]
@@ -35,14 +35,14 @@ public class TimeServiceTests
     {
         var fired = new CallCounter();
         using var timer = TestApp.Resolve<ITimerFactory>().CreateThreadingTimer(fired.Call, Timeout.Infinite, 10);
-        Assert.Equal(0, await fired.CountAfter(TimeSpan.FromMilliseconds(50)));
+        Assert.Equal(0, await fired.CountAfter(TestApp.QuietWindow));
 
         timer.Change(0);
         await fired.WaitFor(3);
         timer.ChangeToInfinite();
         await Task.Delay(20);
 
-        Assert.Equal(0, await fired.CountAfter(TimeSpan.FromMilliseconds(100)));
+        Assert.Equal(0, await fired.CountAfter(TestApp.QuietWindow));
     }
 
     [Fact]

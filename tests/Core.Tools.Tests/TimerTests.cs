@@ -8,18 +8,15 @@ namespace Core.Tools.Tests;
 
 public class TimerTests
 {
-    private static readonly TimeSpan Interval = TimeSpan.FromMilliseconds(10);
-    private static readonly TimeSpan QuietWindow = TimeSpan.FromMilliseconds(150);
-
     [Fact]
     public async Task Dispatcher_timers_tick_on_their_thread_until_stopped()
     {
         var main = new CallCounter();
         var ui = new CallCounter();
         var powerConsumingUI = new CallCounter();
-        using var mainTimer = TestApp.Resolve<IPowerConsumingMainThreadTimerFactory>().Create(main.Call, Interval, started: true);
-        using var uiTimer = TestApp.Resolve<IUIThreadTimerFactory>().CreateUIThreadTimer(ui.Call, Interval, started: true);
-        using var powerConsumingUITimer = TestApp.Resolve<IPowerConsumingUIThreadTimerFactory>().Create(powerConsumingUI.Call, Interval, started: true);
+        using var mainTimer = TestApp.Resolve<IPowerConsumingMainThreadTimerFactory>().Create(main.Call, TestApp.TimerInterval, started: true);
+        using var uiTimer = TestApp.Resolve<IUIThreadTimerFactory>().CreateUIThreadTimer(ui.Call, TestApp.TimerInterval, started: true);
+        using var powerConsumingUITimer = TestApp.Resolve<IPowerConsumingUIThreadTimerFactory>().Create(powerConsumingUI.Call, TestApp.TimerInterval, started: true);
 
         await Task.WhenAll(main.WaitFor(3), ui.WaitFor(3), powerConsumingUI.WaitFor(3));
         mainTimer.Stop();
@@ -28,8 +25,8 @@ public class TimerTests
         Assert.All(main.ThreadIds, id => Assert.Equal(TestApp.Container.MainThreadExecutor.ThreadId, id));
         Assert.All(ui.ThreadIds.Concat(powerConsumingUI.ThreadIds), id => Assert.Equal(TestApp.Container.UIThreadExecutor.ThreadId, id));
         Assert.False(mainTimer.IsStarted);
-        Assert.Equal(0, await main.CountAfter(QuietWindow));
-        Assert.Equal(0, await ui.CountAfter(QuietWindow));
+        Assert.Equal(0, await main.CountAfter(TestApp.QuietWindow));
+        Assert.Equal(0, await ui.CountAfter(TestApp.QuietWindow));
     }
 
     [Theory]
@@ -51,8 +48,8 @@ public class TimerTests
         events.Scheduled += onScheduled;
         try
         {
-            using var timer = TestApp.Resolve<IPowerConsumingMainThreadTimerFactory>().Create(() => { }, Interval, true, TimerPriority.Low, scheduleMode);
-            await Task.Delay(QuietWindow);
+            using var timer = TestApp.Resolve<IPowerConsumingMainThreadTimerFactory>().Create(() => { }, TestApp.TimerInterval, true, TimerPriority.Low, scheduleMode);
+            await Task.Delay(TestApp.QuietWindow);
             Assert.Equal(onePendingTick, Volatile.Read(ref scheduledLow) == 1);
             Assert.True(Volatile.Read(ref scheduledLow) >= 1);
         }
@@ -82,14 +79,14 @@ public class TimerTests
     {
         var applicationState = TestApp.Container.ApplicationState;
         var ticks = new CallCounter();
-        using var timer = TestApp.Resolve<IActiveStateMainThreadTimerFactory>().CreateActiveStateMainThreadTimer(ticks.Call, Interval, started: true);
+        using var timer = TestApp.Resolve<IActiveStateMainThreadTimerFactory>().CreateActiveStateMainThreadTimer(ticks.Call, TestApp.TimerInterval, started: true);
         try
         {
             await ticks.WaitFor(1);
             Assert.Equal(TestApp.Container.MainThreadExecutor.ThreadId, ticks.ThreadIds[0]);
 
             applicationState.Deactivate();
-            Assert.Equal(0, await ticks.CountAfter(QuietWindow));
+            Assert.Equal(0, await ticks.CountAfter(TestApp.QuietWindow));
             Assert.True(timer.IsStarted);
 
             applicationState.Activate();
@@ -98,7 +95,7 @@ public class TimerTests
             timer.Stop();
             applicationState.Deactivate();
             applicationState.Activate();
-            Assert.Equal(0, await ticks.CountAfter(QuietWindow));
+            Assert.Equal(0, await ticks.CountAfter(TestApp.QuietWindow));
         }
         finally
         {
