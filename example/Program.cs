@@ -47,8 +47,8 @@ using (measurer.Measure("Example jobs", PerformanceEventLevel.Important))
         for (var i = 0; i < 5; i++)
             deferredEvent.RaiseIfNeeded();
     }, "Request the deferred event", DispatcherPriority.Middle, CancellationToken.None);
-    await Task.Delay(300);
-    Console.WriteLine($"Deferred event requested 5 times, raised {await InfrastructureServices.MainThreadDispatcher.ExecuteAsync(() => raised, "Read raised", DispatcherPriority.Middle, CancellationToken.None)} time(s)");
+    await Task.Delay(500);
+    Console.WriteLine($"Deferred event requested 5 times, raised {raised} time(s)");
 }
 
 measurer.StopWindowShown();
