@@ -26,7 +26,9 @@ public class DiagnosticsTests
             inner = (IPerformanceMeasure)measure;
             Thread.Sleep(20);
         }
-        Task.Factory.StartNew(() => instance.Measure(() => Thread.Sleep(20), "Elsewhere"), TaskCreationOptions.LongRunning).Wait();
+        var otherThread = new Thread(() => instance.Measure(() => Thread.Sleep(20), "Elsewhere"));
+        otherThread.Start();
+        otherThread.Join();
         instance.StopWindowShown();
         instance.StopActivated();
         instance.StopToCollectMeasuring();

@@ -79,7 +79,7 @@ public class DispatcherTests
     }
 
     [Fact]
-    public void ExecuteBlocking_waits_for_the_action_and_raises_the_events()
+    public async Task ExecuteBlocking_waits_for_the_action_and_raises_the_events()
     {
         var events = new ConcurrentQueue<string>();
         Action<DispatcherPriority> onScheduled = priority => events.Enqueue($"Scheduled {priority}");
@@ -100,7 +100,7 @@ public class DispatcherTests
             Assert.True(ranOnMainThread);
             Assert.Equal(new[] { "Started High", "Finished High" }, events);
 
-            Dispatcher.ExecuteAsync(() => { }, "Events", DispatcherPriority.Middle, CancellationToken.None).Wait(TestApp.Timeout);
+            await Dispatcher.ExecuteAsync(() => { }, "Events", DispatcherPriority.Middle, CancellationToken.None).WaitAsync(TestApp.Timeout);
             SpinWait.SpinUntil(() => events.Count == 5, TestApp.Timeout);
             Assert.Equal(new[] { "Scheduled Middle", "Started Middle", "Finished Middle" }, events.Skip(2));
         }
