@@ -95,9 +95,15 @@ namespace Core.Tools.Tasks
 
         private void ScheduleTaskInner<T>(Action<T> mainThreadContinuation, Action<Exception> exceptionHandlingContinuation, Task<T> backgroundTask)
         {
+            // The token is captured now. A later Cancel disposes the source and a new one may be
+            // created, so both continuations still observe the cancel of their own chain.
+            var mainThreadTaskToken = _cancellationTokenSource.Token;
+
             _taskFactory.ContinueWith(backgroundTask, t =>
             {
-                Cancel();
+                // A chain that was already dropped must not cancel the next one.
+                if (!mainThreadTaskToken.IsCancellationRequested)
+                    Cancel();
 
                 var exception = t.Exception;
 
@@ -110,10 +116,6 @@ namespace Core.Tools.Tasks
             // continuation is attached.
             if (_cancellationTokenSource == null)
                 return;
-
-            // The token is captured now. A later Cancel disposes the source and a new one may be
-            // created, so this continuation still observes the cancel of its own chain.
-            var mainThreadTaskToken = _cancellationTokenSource.Token;
 
             var mainThreadTask = _taskFactory.ContinueWith(backgroundTask, t =>
             {

@@ -61,4 +61,22 @@ public class BackgroundTaskTests
         executor.ScheduleTaskWithContinuation(() => 1, _ => calls.Call(), _ => { });
         await calls.WaitFor(1);
     }
+
+    [Fact]
+    public async Task A_job_scheduled_right_after_Cancel_runs()
+    {
+        using var executor = TestApp.Resolve<IBackgroundTaskExecutor>();
+        using var gate = new ManualResetEventSlim();
+        var calls = new CallCounter();
+        var result = 0;
+
+        executor.ScheduleTaskWithContinuation(() => gate.Wait(TestApp.Timeout), _ => { }, _ => { });
+        executor.ScheduleTaskWithContinuation(() => 0, _ => { }, _ => { });
+        executor.Cancel();
+        executor.ScheduleTaskWithContinuation(() => 99, value => { result = value; calls.Call(); }, _ => calls.Call());
+        gate.Set();
+        await calls.WaitFor(1);
+
+        Assert.Equal(99, result);
+    }
 }
