@@ -41,7 +41,10 @@ namespace Core.Tools.Application
             _initializationMutex.WaitOne();
 
             if (IsInitialized)
+            {
+                _initializationMutex.ReleaseMutex();
                 throw new InvalidOperationException("Resolver was already initialized");
+            }
 
             IsInitialized = true;
 

@@ -85,4 +85,18 @@ public class ThreadingTests
         await Assert.ThrowsAsync<InvalidOperationException>(() => TestApp.OnMainThread(provider.StartInitializing));
         Assert.Equal(0, await calls.CountAfter(TestApp.QuietWindow));
     }
+
+    [Fact]
+    public async Task A_rejected_second_start_releases_the_initialization_lock()
+    {
+        var provider = new AppServicesInitializedTaskProvider();
+        var calls = new CallCounter();
+        await TestApp.OnMainThread(provider.StartInitializing);
+        await Assert.ThrowsAsync<InvalidOperationException>(() => TestApp.OnMainThread(provider.StartInitializing));
+
+        await Task.Run(() => provider.ExecuteInMainThreadWhenInitialized(calls.Call, "After a rejected start", CancellationToken.None)).WaitAsync(TestApp.Timeout);
+        await calls.WaitFor(1);
+
+        Assert.Equal(TestApp.Container.MainThreadExecutor.ThreadId, calls.ThreadIds.Single());
+    }
 }
