@@ -1,8 +1,10 @@
+using AppStubs;
 using Core.Tools.Threading.Dispatcher;
 using Core.Tools.Timers;
 using Core.Tools.Timers.ActiveStateMainThreadTimer;
 using Core.Tools.Timers.PowerConsumingTimer;
 using Core.Tools.Timers.UIThreadTimer;
+using StrongInject;
 
 namespace Core.Tools.Tests;
 
@@ -101,5 +103,19 @@ public class TimerTests
         {
             applicationState.Activate();
         }
+    }
+
+    [Fact]
+    public async Task Disposing_the_container_stops_the_timers_of_its_factories()
+    {
+        var ticks = new CallCounter();
+        var container = new AppContainer();
+        var timer = container.Resolve<IPowerConsumingMainThreadTimerFactory>().Value.Create(ticks.Call, TestApp.TimerInterval, started: true);
+        await ticks.WaitFor(1);
+
+        container.Dispose();
+
+        Assert.False(timer.IsStarted);
+        Assert.Equal(0, await ticks.CountAfter(TestApp.QuietWindow));
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -6,7 +7,7 @@ namespace Core.Tools.Timers.Timer
     /// <summary>
     /// Keeps the timers it created so disposing the factory disposes all still-live timers.
     /// </summary>
-    public abstract class DispatcherTimerFactory
+    public abstract class DispatcherTimerFactory : IDisposable
     {
         private readonly object _lockObject = new object();
         private readonly HashSet<IDispatcherTimer> _timers = new HashSet<IDispatcherTimer>();
