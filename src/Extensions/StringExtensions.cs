@@ -24,9 +24,9 @@ public static class StringExtensions
             return string.Empty;
         }
 
-        // Digits are masked only while test tools are enabled; otherwise the message passes
-        // through unchanged.
-        if (!TestTools.AreEnabled)
+        // As with SecureString, the message passes through unchanged while test tools are enabled;
+        // otherwise its digits are masked.
+        if (TestTools.AreEnabled)
         {
             return logMessage;
         }
@@ -133,7 +133,8 @@ public static class StringExtensions
 
         // The hex digest is always 32 lowercase characters, two per byte of the 16-byte hash.
         var inputBytes = Encoding.UTF8.GetBytes(input);
-        var hashBytes = MD5.Create().ComputeHash(inputBytes);
+        using var md5 = MD5.Create();
+        var hashBytes = md5.ComputeHash(inputBytes);
         var sb = new StringBuilder();
         foreach (var hashByte in hashBytes)
         {
