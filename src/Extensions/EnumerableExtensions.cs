@@ -191,11 +191,13 @@ public static class EnumerableExtensions
     // Looks like algo complexity is O(N)
     public static bool AreEquivalent<T>(this IEnumerable<T> firstItems, IEnumerable<T> secondItems, IEqualityComparer<T> equalityComparer)
     {
-        // +1 to first dict
+        // +1 to first dict; nulls are counted apart, as a dictionary takes no null key
         Dictionary<T, int> dictionary = new(equalityComparer);
+        var nullCount = 0;
         foreach (var item in firstItems)
         {
-            if (dictionary.TryGetValue(item, out int count))
+            if (item is null) nullCount++;
+            else if (dictionary.TryGetValue(item, out int count))
             {
                 dictionary[item] = count + 1;
             }
@@ -208,7 +210,11 @@ public static class EnumerableExtensions
         // -1 to first dict
         foreach (var item in secondItems)
         {
-            if (dictionary.TryGetValue(item, out int count))
+            if (item is null)
+            {
+                if (--nullCount < 0) return false;
+            }
+            else if (dictionary.TryGetValue(item, out int count))
             {
                 var newCount = count - 1;
                 // Entries are removed at zero so a surplus in secondItems misses the lookup and
@@ -220,7 +226,7 @@ public static class EnumerableExtensions
         }
 
         // If there is no single value, that shows that firstItems equals to secondItems
-        return dictionary.Count == 0;
+        return dictionary.Count == 0 && nullCount == 0;
     }
 
     public static IEnumerable<T> Except<T>(this IEnumerable<T> source, T item)

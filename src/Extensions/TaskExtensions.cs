@@ -47,10 +47,12 @@ namespace Core.Tools.Extensions
                 t =>
                     {
                         // The result of GetRealException is tested, but the handler gets the whole
-                        // AggregateException.
-                        if (t.Exception?.GetRealException() is TaskCanceledException)
+                        // AggregateException. A task cancelled through its token, or by an async
+                        // method that throws a cancellation exception, ends Canceled with no
+                        // Exception, so the handler gets a TaskCanceledException for it.
+                        if (t.IsCanceled || t.Exception?.GetRealException() is TaskCanceledException)
                         {
-                            handler(t.Exception);
+                            handler(t.IsCanceled ? new TaskCanceledException(t) : t.Exception!);
                         }
                     },
                 TaskScheduler.Default);
