@@ -27,9 +27,9 @@ public class RandomNumbersService: IRandomNumbersService
     {
         lock (_randomizer)
         {
-            // NextDouble is below 1.0, so the result only reaches "to" by rounding.
+            // NextDouble is below 1.0, so the range is widened by one for "to" to be reached.
             var procent = _randomizer.NextDouble();
-            return checked(from + (long)((procent * (to - from))));
+            return checked(from + (long)((procent * (to - from + 1d))));
         }
     }
     
