@@ -23,6 +23,7 @@ public class ExtensionTests
 
         Assert.True(new[] { 1, 2, 2 }.AreEquivalent(new[] { 2, 1, 2 }));
         Assert.False(new[] { 1, 2, 2 }.AreEquivalent(new[] { 1, 1, 2 }));
+        Assert.True(new[] { "a", null }.AreEquivalent(new[] { null, "a" }));
         Assert.Equal(new[] { 4, 2 }, removed);
         Assert.Equal(new[] { 3, 1 }, list);
         Assert.Equal(1, created);
@@ -51,6 +52,7 @@ public class ExtensionTests
         Assert.Equal("0.5m", 500000m.ToAmountWithPowerPrefixString(1));
         Assert.Equal("0.25", 0.254m.ToAmountWithPowerPrefixString(2));
         Assert.Equal(50m, 41.5m.RoundUpToNextTen());
+        Assert.Equal(0.29, 0.29.CutFractionalPart(2));
 
         Assert.Equal(1000.5m, "1 000,5".StringToDecimal());
         Assert.False("05".TryStringToDecimal(out _));
@@ -94,7 +96,7 @@ public class ExtensionTests
         Assert.True("abc1".ContainsBothLettersAndDigits());
         Assert.False("abc".ContainsBothLettersAndDigits());
         Assert.Equal("*** [TotalLength = 3]", "abc".SecureString());
-        Assert.Equal("PIN 1234", "PIN 1234".HideAllDigitsToSecure());
+        Assert.Equal("PIN ****", "PIN 1234".HideAllDigitsToSecure());
         Assert.Equal("900150983cd24fb0d6963f7d28e17f72", "abc".Md5Hash());
         Assert.Equal("fallback", ((string?)null).ToValueOrDefault("fallback"));
         Assert.Equal(StringComparison.Ordinal, "Ordinal".ToEnum<StringComparison>());
@@ -112,6 +114,7 @@ public class ExtensionTests
         var lastDisposed = 0;
         counter.LastTokenDisposed += () => lastDisposed++;
         var handled = new TaskCompletionSource<Exception>();
+        var cancelled = new TaskCompletionSource<Exception>();
         Action? noHandlers = null;
 
         relay.Dispose();
@@ -123,12 +126,14 @@ public class ExtensionTests
         second.Dispose();
         noHandlers.Raise();
         Task.FromException(new InvalidOperationException()).HandleException(exception => handled.SetResult(exception));
+        Task.FromCanceled(new CancellationToken(true)).HandleTaskCanceledException(exception => cancelled.SetResult(exception));
         Result<int> result = new Ok<int>(5);
 
         Assert.Equal(1, disposed);
         Assert.True(hadUndisposed);
         Assert.Equal(1, lastDisposed);
         Assert.IsType<InvalidOperationException>((await handled.Task.WaitAsync(TestApp.Timeout)).GetBaseException());
+        Assert.IsType<TaskCanceledException>(await cancelled.Task.WaitAsync(TestApp.Timeout));
         await Task.FromCanceled(new CancellationToken(true)).HandleCancellation();
         Assert.Null(await Task.FromCanceled<string>(new CancellationToken(true)).HandleCancellation());
         Assert.Equal(5, result is Ok<int> ok ? ok.Value : 0);

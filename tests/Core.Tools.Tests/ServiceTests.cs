@@ -73,9 +73,11 @@ public class ServiceTests
         var timeSpans = TestApp.Resolve<IRandomTimeSpanService>();
 
         var ints = Enumerable.Range(0, 200).Select(_ => numbers.GetNumberInclusive(1, 3)).ToHashSet();
+        var longs = Enumerable.Range(0, 200).Select(_ => numbers.GetNumberInclusive(1L, 3L)).ToHashSet();
         var spans = Enumerable.Range(0, 50).Select(_ => timeSpans.GetTimeSpanInclusive(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(2))).ToArray();
 
         Assert.Equal(new[] { 1, 2, 3 }, ints.Order());
+        Assert.Equal(new[] { 1L, 2L, 3L }, longs.Order());
         Assert.All(spans, span => Assert.InRange(span, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(2)));
         Assert.InRange(numbers.GetNumberInclusive(1.5m, 2.5m), 1.5m, 2.5m);
         Assert.InRange(numbers.GetNumberInclusive(), 0L, long.MaxValue);
