@@ -52,12 +52,12 @@ public class FieldTests
         first.HasChanges = false;
         variable.Add(second);
         var variableRightAfterAdd = variable.HasChanges;
-        first.HasChanges = false;
+        variable.Remove(second);
 
         Assert.Equal(1, flips);
         Assert.True(aggregator.HasChanges);
-        Assert.False(variableRightAfterAdd);
-        Assert.True(variable.HasChanges);
+        Assert.True(variableRightAfterAdd);
+        Assert.False(variable.HasChanges);
 
         var anyChanged = 0;
         var changed = 0;

@@ -99,13 +99,13 @@ public class VariableHasChangesAggregator : HasChangesAggregator, IVariableHasCh
     }
 
     /// <summary>
-    /// Adding or removing a provider does not recompute HasChanges. It catches up only at the next
-    /// provider notification.
+    /// Adding or removing a provider recomputes HasChanges at once.
     /// </summary>
     public void Add(IHasChangesProvider provider)
     {
         provider.HasChangesChanged += OnHasChangesChanged;
         Providers.Add(provider);
+        OnHasChangesChanged();
     }
 
     public void AddRange(IEnumerable<IHasChangesProvider> providers)
@@ -121,5 +121,6 @@ public class VariableHasChangesAggregator : HasChangesAggregator, IVariableHasCh
         provider.HasChangesChanged -= OnHasChangesChanged;
         // Removing a provider that was added twice drops just one list entry and one subscription.
         Providers.Remove(provider);
+        OnHasChangesChanged();
     }
 }
