@@ -16,26 +16,31 @@ namespace Core.Tools.Weak
 
         private readonly MethodInfo _methodInfo;
         private readonly WeakReference _target;
+        private readonly bool _hasTarget;
 
         protected WeakDelegate(Delegate source)
         {
             _target = new WeakReference(source.Target);
+            _hasTarget = source.Target != null;
             _methodInfo = source.Method;
         }
 
+        internal bool IsTargetCollected => _hasTarget && !_target.IsAlive;
+
         /// <summary>
-        /// Does nothing once the target has been collected. For a static method the stored target
-        /// is passed as the first argument, ahead of the caller's values.
+        /// Does nothing once the target has been collected. For a static method bound to a target
+        /// the stored target is passed as the first argument, ahead of the caller's values; a
+        /// static method with no target gets the caller's values alone.
         /// </summary>
         public virtual void DynamicInvoke(params object[] parametersValues)
         {
             var target = _target.Target;
-            if (target == null) return;
+            if (target == null && _hasTarget) return;
             try
             {
                 if (_methodInfo.IsStatic)
                 {
-                    _methodInfo.Invoke(null, target.AsArray().Concat(parametersValues).ToArray());
+                    _methodInfo.Invoke(null, _hasTarget ? target.AsArray().Concat(parametersValues).ToArray() : parametersValues);
                 }
                 else
                 {

@@ -10,9 +10,14 @@ namespace Core.Tools.Weak
     {
         private readonly List<WeakDelegate> _eventHandlers = new List<WeakDelegate>();
 
+        /// <summary>
+        /// Handlers whose listener was collected are dropped, and the rest are called from a copy,
+        /// so a handler may add or remove handlers while the event is raised.
+        /// </summary>
         public void Raise(object sender)
         {
-            foreach (var eventHandler in _eventHandlers)
+            _eventHandlers.RemoveAll(handler => handler.IsTargetCollected);
+            foreach (var eventHandler in _eventHandlers.ToArray())
             {
                 eventHandler.DynamicInvoke(sender, EventArgs.Empty);
             }
@@ -20,6 +25,7 @@ namespace Core.Tools.Weak
 
         public void Add(EventHandler eventHandler)
         {
+            _eventHandlers.RemoveAll(handler => handler.IsTargetCollected);
             _eventHandlers.Add(WeakDelegateFactory.Create(eventHandler));
         }
 

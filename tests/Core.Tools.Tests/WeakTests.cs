@@ -6,13 +6,18 @@ namespace Core.Tools.Tests;
 
 public class WeakTests
 {
+    private static int _staticCalls;
+
     [Fact]
-    public void Weak_event_calls_live_handlers_and_forgets_removed_and_collected_ones()
+    public void Weak_event_calls_live_and_static_handlers_and_forgets_removed_and_collected_ones()
     {
         var weakEvent = new WeakEvent();
+        var oneShot = new Listener { Unsubscribes = weakEvent };
         var listener = new Listener();
         var removed = new Listener();
+        weakEvent.Add(oneShot.OnRaised);
         weakEvent.Add(listener.OnRaised);
+        weakEvent.Add(OnStaticRaised);
         weakEvent.Add(removed.OnRaised);
         weakEvent.Remove(removed.OnRaised);
         var collected = AddCollectableListener(weakEvent);
@@ -21,9 +26,12 @@ public class WeakTests
 
         GC.Collect();
         weakEvent.Raise(this);
+        weakEvent.Raise(this);
         asWeak(this, EventArgs.Empty);
 
-        Assert.Equal(2, listener.Calls);
+        Assert.Equal(1, oneShot.Calls);
+        Assert.Equal(3, listener.Calls);
+        Assert.Equal(2, _staticCalls);
         Assert.Equal(0, removed.Calls);
         Assert.False(collected.IsAlive);
     }
@@ -47,6 +55,8 @@ public class WeakTests
         Assert.True(first != dead);
     }
 
+    private static void OnStaticRaised(object? sender, EventArgs args) => _staticCalls++;
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static WeakReference AddCollectableListener(WeakEvent weakEvent)
     {
@@ -67,6 +77,12 @@ public class WeakTests
     {
         public int Calls { get; private set; }
 
-        public void OnRaised(object? sender, EventArgs args) => Calls++;
+        public WeakEvent? Unsubscribes { get; init; }
+
+        public void OnRaised(object? sender, EventArgs args)
+        {
+            Calls++;
+            Unsubscribes?.Remove(OnRaised);
+        }
     }
 }
