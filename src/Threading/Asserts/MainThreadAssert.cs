@@ -13,7 +13,7 @@ namespace Core.Tools.Threading.Asserts
         private static readonly ILogger _logger = LoggerFactory.GetClassLogger(nameof(MainThreadAssert));
         
         private static ICheckThreadStrategy _checkThreadStrategy;
-        private static bool _initialized;
+        private static volatile bool _initialized;
         
         /// <summary>
         /// This runs in all builds, but only logs and never throws.
@@ -55,10 +55,10 @@ namespace Core.Tools.Threading.Asserts
 
         public static void Initialize(ICheckThreadStrategy checkThreadStrategy)
         {
-            // The flag is set before the strategy. A concurrent reader could see _initialized true
-            // while the strategy is still null.
-            _initialized = true;
+            // The strategy is set before the flag, so a concurrent reader that sees _initialized
+            // true also sees the strategy.
             _checkThreadStrategy = checkThreadStrategy;
+            _initialized = true;
         }
 
         /// <summary>

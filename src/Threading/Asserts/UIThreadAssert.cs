@@ -11,7 +11,7 @@ namespace Core.Tools.Threading.Asserts
     {
         private static readonly ILogger _logger = LoggerFactory.GetClassLogger(nameof(UIThreadAssert));
         
-        private static bool _initialized;
+        private static volatile bool _initialized;
         
         private static ICheckThreadStrategy _checkThreadStrategy;
 
@@ -48,8 +48,8 @@ namespace Core.Tools.Threading.Asserts
 
         public static void Initialize(ICheckThreadStrategy checkThreadStrategy)
         {
-            _initialized = true;
             _checkThreadStrategy = checkThreadStrategy;
+            _initialized = true;
         }
 
         /// <summary>
