@@ -25,7 +25,6 @@ namespace Core.Tools.Weak
 
         public void Add(EventHandler eventHandler)
         {
-            _eventHandlers.RemoveAll(handler => handler.IsTargetCollected);
             _eventHandlers.Add(WeakDelegateFactory.Create(eventHandler));
         }
 
