@@ -24,16 +24,16 @@ namespace Core.Tools.Extensions
 
         public static int GetAge(this DateTime dateOfBirth)
         {
-            var daysInCurrentYear = DateTime.Today;
+            var today = DateTime.Today;
             // Birth dates at or after the start of today give 0.
-            if (dateOfBirth >= daysInCurrentYear)
+            if (dateOfBirth >= today)
             {
                 return 0;
             }
 
             // Dates are encoded as yyyymmdd integers. Dividing the difference by 10000 counts
             // whole years, and month and day decide whether this year's birthday has passed.
-            var now = checked((daysInCurrentYear.Year * 100 + daysInCurrentYear.Month) * 100 + daysInCurrentYear.Day);
+            var now = checked((today.Year * 100 + today.Month) * 100 + today.Day);
             var dob = checked((dateOfBirth.Year * 100 + dateOfBirth.Month) * 100 + dateOfBirth.Day);
 
             return checked(now - dob) / 10000;

@@ -19,8 +19,8 @@ public static class ExceptionExtensions
                 return exception.GetBaseException();
             // The loader exceptions are listed in the message because the type load exception's
             // own message does not show them; the original stays as inner exception.
-            case ReflectionTypeLoadException loadRealException:
-                return GetLoaderException(loadRealException);
+            case ReflectionTypeLoadException reflectionTypeLoadException:
+                return GetLoaderException(reflectionTypeLoadException);
             default:
                 return exception;
         }

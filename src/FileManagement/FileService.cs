@@ -199,8 +199,8 @@ public class FileService : IFileService
         using var zipStream = new GZipStream(fileStream, CompressionMode.Compress);
         // The using order disposes the writer first, which flushes text into the GZip stream
         // before the archive is finished.
-        using var textReader = new StreamWriter(zipStream, Encoding.UTF8);
-        textReader.Write(content);
+        using var textWriter = new StreamWriter(zipStream, Encoding.UTF8);
+        textWriter.Write(content);
         zipStream.Flush();
     }
 

@@ -20,10 +20,10 @@ public class MobileThreadDispatcherBackgroundActivityMonitor: IDisposable
         _mainThreadDispatcher = mainThreadDispatcher;
         _activeApplicationState = activeApplicationState;
         // The subscription keeps this monitor alive with the dispatcher until Dispose removes it.
-        _mainThreadDispatcher.Started += OnActionScheduled;
+        _mainThreadDispatcher.Started += OnActionStarted;
     }
 
-    private void OnActionScheduled(DispatcherPriority priority, Action action)
+    private void OnActionStarted(DispatcherPriority priority, Action action)
     {
         // Work done while active is expected and not logged.
         if (_activeApplicationState.IsActive)
@@ -33,6 +33,6 @@ public class MobileThreadDispatcherBackgroundActivityMonitor: IDisposable
 
     public void Dispose()
     {
-        _mainThreadDispatcher.Started -= OnActionScheduled;
+        _mainThreadDispatcher.Started -= OnActionStarted;
     }
 }

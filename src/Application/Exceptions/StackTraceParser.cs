@@ -31,20 +31,20 @@ public class StackTraceParser : IStackTraceParser
 
     public IMethodSignature ExtractMethodSignature(string s, bool replaceEncryptedNames)
     {
-        const string MethodNameWithParametersRegexServerName = "MethodName";
-        const string ParametersRegexServerName = "Param";
+        const string MethodNameWithParametersGroupName = "MethodName";
+        const string ParametersGroupName = "Param";
         
         // Built on every call. For "at Foo.Bar(Int32 x, String y)" it captures name "Foo.Bar" and
         // parameter types "Int32", "String".
         var regex = new Regex(
-            @"[\w]+[\s]+(?<" + MethodNameWithParametersRegexServerName + @">.+)?[\(]([^a-z\s]*(?<" + ParametersRegexServerName + @">[\w]+)[^a-z\s]*\s[\w\,]*\s?)*[\)]",
+            @"[\w]+[\s]+(?<" + MethodNameWithParametersGroupName + @">.+)?[\(]([^a-z\s]*(?<" + ParametersGroupName + @">[\w]+)[^a-z\s]*\s[\w\,]*\s?)*[\)]",
             RegexOptions.IgnoreCase);
         var match = regex.Match(s);
 
-        var methodName = match.Groups[MethodNameWithParametersRegexServerName].Value;
+        var methodName = match.Groups[MethodNameWithParametersGroupName].Value;
         // One capture per parameter. A line that does not match yields an empty name and no
         // parameters.
-        var parameters = match.Groups[ParametersRegexServerName].Captures.OfType<object>().Select(capture => (capture.ToString() ?? string.Empty));
+        var parameters = match.Groups[ParametersGroupName].Captures.OfType<object>().Select(capture => (capture.ToString() ?? string.Empty));
 
         if (replaceEncryptedNames)
         {

@@ -15,7 +15,7 @@ public class UIThreadTaskFactory : global::System.Threading.Tasks.TaskFactory
     /// Every task started through this factory runs on the scheduler passed in here, so the one
     /// shared instance sends all its work to that scheduler.
     /// </summary>
-    public UIThreadTaskFactory(UIThreadTaskScheduler mainThreadTaskScheduler) : base(mainThreadTaskScheduler)
+    public UIThreadTaskFactory(UIThreadTaskScheduler uiThreadTaskScheduler) : base(uiThreadTaskScheduler)
     {
 
     }

@@ -35,12 +35,12 @@ public class PerformanceMeasuresFormattingService : IPerformanceMeasuresFormatti
         var parent = performanceMeasure.Parent;
         // Depth starts at 1, so the first parent is already indented. Output: "Leaf", then
         // "∟Parent", then a deeper "∟Root".
-        var dept = 1;
+        var depth = 1;
         while (parent != null)
         {
-            _backtraceStringBuilder.AppendLine(_backtraceIndentCache.GetIndent(dept) + "∟" + parent.Name);
+            _backtraceStringBuilder.AppendLine(_backtraceIndentCache.GetIndent(depth) + "∟" + parent.Name);
             parent = parent.Parent;
-            dept++;
+            depth++;
         }
 
         return _backtraceStringBuilder.ToString();
