@@ -7,7 +7,7 @@ namespace Core.Tools;
 /// Exported so the container builds it; the constructor publishes the dispatchers through static
 /// properties.
 /// </summary>
-[Core.Container.ExportAttribute(default(Core.Container.InstanceKind), typeof(InfrastructureServices))]
+[Export(InstanceKind.Singleton, typeof(InfrastructureServices))]
 public class InfrastructureServices
 {
     /// <summary>

@@ -9,6 +9,6 @@ public static class ArgbExtensions
     /// </summary>
     public static Argb WithAlpha(this Argb argb, byte alpha)
     {
-        return Core.Tools.System.Argb.From(alpha, argb.R, argb.G, argb.B);
+        return Argb.From(alpha, argb.R, argb.G, argb.B);
     }
 }

@@ -240,9 +240,7 @@ public static class EnumerableExtensions
     /// </summary>
     public static IEnumerable<T> ExceptNull<T>(this IEnumerable<T?> source) where T : struct
     {
-        var src = source.Where(i => i != null).Select(arg => arg!.Value);
-
-        return src;
+        return source.Where(i => i != null).Select(arg => arg!.Value);
     }
 
     /// <summary>

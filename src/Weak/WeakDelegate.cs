@@ -65,9 +65,7 @@ namespace Core.Tools.Weak
         {
             if (other == null) return false;
             if (ReferenceEquals(this, other)) return true;
-            var b1 = Equals(other._target.Target, _target.Target);
-            var b2 = Equals(other._methodInfo, _methodInfo);
-            return b1 && b2;
+            return Equals(other._target.Target, _target.Target) && Equals(other._methodInfo, _methodInfo);
         }
 
         public override bool Equals(object obj)

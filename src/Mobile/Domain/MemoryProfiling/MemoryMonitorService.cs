@@ -157,7 +157,7 @@ public static class MemoryMonitorService
     private static TypeSummary[] GetTypeSummaries()
     {
         var typeSummaries =
-            from r in _references.Select(r => r)
+            from r in _references
             where r.IsAlive && r.TargetType != null
             group r by r.TargetType into g
             select new TypeSummary(g.Key, g.Count(), g.Select(i => i.StackTrace).Where(s => s.HasChars()).Distinct().ToArray());
