@@ -31,8 +31,8 @@ namespace Core.Tools.Timers.Timer
         {
             _threadDispatcher = threadDispatcher;
             _timerSessionFactory = timerSessionFactory;
-            // Created disabled (-1, -1); Start arms it.
-            _systemTimer = systemTimersFactory.Create(OnTimer, -1, -1);
+            // Created disabled; Start arms it.
+            _systemTimer = systemTimersFactory.Create(OnTimer, Timeout.Infinite, Timeout.Infinite);
         }
 
         public bool IsStarted { get; private set; }
@@ -130,7 +130,7 @@ namespace Core.Tools.Timers.Timer
 
         private void StopThreadingTimer()
         {
-            _systemTimer.Change(-1, -1);
+            _systemTimer.Change(Timeout.Infinite, Timeout.Infinite);
         }
 
         private void StartThreadingTimer()

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using Core.Tools.Application.Instrumentation.Log;
 using Core.Tools.Application.Instrumentation.Log.Sentry;
 
 namespace Core.Tools.Application.Instrumentation.Performance;
@@ -225,16 +226,16 @@ public class PerformanceMeasurer : IPerformanceMeasurer
         // Managed thread id 1 is labelled as the UI thread when it has no name.
         if (Environment.CurrentManagedThreadId == 1)
         {
-            return "UI";
+            return ThreadNames.UIThread;
         }
 
         // "??" marks an unnamed thread outside the pool and "TP?" an unnamed pool thread.
         if (!Thread.CurrentThread.IsThreadPoolThread)
         {
-            return "??";
+            return ThreadNames.UnknownUnnamedThread;
         }
 
-        return "TP?";
+        return ThreadNames.ThreadPoolUnnamedThread;
     }
 
     enum State
