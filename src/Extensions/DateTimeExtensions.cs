@@ -48,7 +48,7 @@ namespace Core.Tools.Extensions
         {
             // DayOfWeek numbers Sunday as 0. Sunday maps to offset 6, so it belongs to the week of
             // the Monday before it.
-            var dateTimeIsoOffset = (int)dateTime.DayOfWeek == 0 ? 6 : (int)dateTime.DayOfWeek - 1;
+            var dateTimeIsoOffset = dateTime.DayOfWeek == DayOfWeek.Sunday ? 6 : (int)dateTime.DayOfWeek - 1;
             return dateTime.Date.AddDays(-dateTimeIsoOffset);
         }
 

@@ -13,10 +13,9 @@ public static class PropertyChangedHelper
     /// </summary>
     public static string GetPropertyName<T>(Expression<Func<T, object>> propertyExpression)
     {
-        LambdaExpression expression = propertyExpression;
-        var operand = (expression.Body as UnaryExpression)?.Operand;
+        var operand = (propertyExpression.Body as UnaryExpression)?.Operand;
         var memberExpression = operand == null
-            ? (MemberExpression) expression.Body
+            ? (MemberExpression) propertyExpression.Body
             : (MemberExpression) operand;
 
         // The cast throws if the member is a field rather than a property.
@@ -25,10 +24,9 @@ public static class PropertyChangedHelper
 
     public static string GetPropertyName<T, TValue>(Expression<Func<T, TValue>> propertyExpression)
     {
-        LambdaExpression expression = propertyExpression;
-        var operand = (expression.Body as UnaryExpression)?.Operand;
+        var operand = (propertyExpression.Body as UnaryExpression)?.Operand;
         var memberExpression = operand == null
-            ? (MemberExpression) expression.Body
+            ? (MemberExpression) propertyExpression.Body
             : (MemberExpression) operand;
 
         return ((PropertyInfo) memberExpression.Member).Name;
